@@ -73,11 +73,11 @@ namespace FWUpdate
             {
                 sMEInfoVersion = "";
             }
-            // config.ini is read from the assembly directory, while checkRequiredFiles resolves
+            // Config.ini is read from the assembly directory, while checkRequiredFiles resolves
             // the tool path against the current directory.
             m_exePath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             ExitCode = 0;
-            ConfigFile objConfigFile = new ConfigFile(m_exePath + @"\config.ini");
+            ConfigFile objConfigFile = new ConfigFile(m_exePath + @"\Config.ini");
 
             string sMEInfoVersionNumber = "";
 
@@ -156,7 +156,7 @@ namespace FWUpdate
                 WindowStyle = ProcessWindowStyle.Hidden,
                 CreateNoWindow = true,
                 UseShellExecute = false,
-                WorkingDirectory = Directory.GetCurrentDirectory() + "\\",
+                WorkingDirectory = Directory.GetCurrentDirectory(),
                 RedirectStandardOutput = true
             };
             procCmd.EnableRaisingEvents = true;
@@ -190,7 +190,7 @@ namespace FWUpdate
         {
             m_exePath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             bool bReturn = false;
-            ConfigFile objConfigFile = new ConfigFile(m_exePath + @"\config.ini");
+            ConfigFile objConfigFile = new ConfigFile(m_exePath + @"\Config.ini");
             // Only checks that the file exists, resolved against the current working directory.
             string filePath = Directory.GetCurrentDirectory() + "\\" + objConfigFile.MEInfo.ToString();
             if (File.Exists(filePath))
