@@ -1,0 +1,31 @@
+// Stand-in for WMI's ManagementObjectSearcher, which these machines lack. It answers a query's WMI
+// class from the file of that name plus .txt in the current folder: Name=Value lines, one object.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace System.Management
+{
+    public class ManagementObjectSearcher
+    {
+        private string sQuery;
+
+        public ManagementObjectSearcher(string queryString)
+        {
+            sQuery = queryString;
+        }
+
+        /// <summary>
+        /// The one object that the class's file describes; no file, no objects
+        /// </summary>
+        public List<ManagementObject> Get()
+        {
+            List<ManagementObject> lstObjects = new List<ManagementObject>();
+            int iFrom = sQuery.IndexOf(" from ", StringComparison.OrdinalIgnoreCase);
+            string sClassName = sQuery.Substring(iFrom + 6).Trim().Split(' ')[0];
+            string sFile = Path.Combine(Directory.GetCurrentDirectory(), sClassName + ".txt");
+            if (File.Exists(sFile)) lstObjects.Add(new ManagementObject(File.ReadAllLines(sFile)));
+            return lstObjects;
+        }
+    }
+}
