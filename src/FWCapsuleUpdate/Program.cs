@@ -37,7 +37,8 @@ namespace FWCapsuleUpdate
             {
                 string sFWType = aComponents[i, 0];
                 if (i > 0 && string.IsNullOrEmpty(aComponents[i, 1])) continue;
-                string sInstalled = new MEFWVersionCheck("", false, sFWType).MEInfoVersion;
+                // Null when the tool printed nothing; empty, it fails FWVersion's field count below.
+                string sInstalled = new MEFWVersionCheck("", false, sFWType).MEInfoVersion ?? "";
                 FWVersion objInstalled = new FWVersion(sInstalled);
                 FWVersion objPackage = new FWVersion(aComponents[i, 1]);
                 foreach (FWVersion objVersion in new[] { objInstalled, objPackage })

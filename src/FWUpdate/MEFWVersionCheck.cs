@@ -174,15 +174,18 @@ namespace FWUpdate
                     sSilentMessage = sSilentMessage + Environment.NewLine + line;
                     
                 }
+                procCmd.WaitForExit();
+                iExit = procCmd.ExitCode;
             }
             catch (Exception e)
             {
                 LogWriter logFile = new LogWriter(e.Message);
                 MEInfoVersion = gLabelMain + sError;
             }
-            procCmd.WaitForExit();
-            iExit = procCmd.ExitCode;
-            procCmd.Close();
+            finally
+            {
+                procCmd.Close();
+            }
             return iExit;
         }
 

@@ -60,6 +60,23 @@ namespace FWCapsuleUpdate.Tests
             Assert.Contains("Please check minor version.", sOutput);
         }
 
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void ToolThatCannotStartOrPrintsNothingIsNotApplicable(bool bKeepRunBit)
+        {
+            int iExit;
+            string sOutput = RunPackage(sPackage =>
+            {
+                // A new file has no run bit, so the tool cannot start; rewritten in place, it starts and prints nothing.
+                string sTool = Path.Combine(sPackage, "MEInfoWin64.exe");
+                if (!bKeepRunBit) File.Delete(sTool);
+                File.WriteAllText(sTool, "exit 3");
+            }, out iExit);
+            Assert.Equal(1, iExit);
+            Assert.Contains("Incorrect or missing paramaters.", sOutput);
+        }
+
         private static string RunPackage(Action<string> actEdit, out int iExit)
         {
             string sPackage = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
