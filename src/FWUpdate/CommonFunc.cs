@@ -18,8 +18,7 @@ namespace FWUpdate
             ConfigFile objConfigFileConsumer = new ConfigFile(Application.StartupPath + "\\" + "Config.ini", 0);
             ConfigFile objConfigFileCorp = new ConfigFile(Application.StartupPath + "\\" + "Config.ini", 1);
 
-            // All files are resolved against the current working directory, not the startup path
-            // used for Config.ini.
+            // All files are resolved against the startup path, as Config.ini is.
             if (File.Exists(CreateStringPath(objConfigFile.MEInfo.ToString())))
             {
 
@@ -60,7 +59,7 @@ namespace FWUpdate
 
         private string CreateStringPath(string sFileName)
         {
-            string FilePath = Directory.GetCurrentDirectory() + "\\" + sFileName;
+            string FilePath = Application.StartupPath + "\\" + sFileName;
             return FilePath;
         }
         

@@ -73,8 +73,7 @@ namespace FWUpdate
             {
                 sMEInfoVersion = "";
             }
-            // Config.ini is read from the assembly directory, while checkRequiredFiles resolves
-            // the tool path against the current directory.
+            // Config.ini and the tool are both resolved against the assembly directory.
             m_exePath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             ExitCode = 0;
             ConfigFile objConfigFile = new ConfigFile(m_exePath + @"\Config.ini");
@@ -85,7 +84,7 @@ namespace FWUpdate
             {
                 if (checkRequiredFiles())
                 {
-                    ExecuteExeSimple(objConfigFile.MEInfo, "-feat \"" + sMEInfoVersion + "\"");
+                    ExecuteExeSimple(m_exePath + "\\" + objConfigFile.MEInfo, "-feat \"" + sMEInfoVersion + "\"");
 
 
                     string[] separatingStrings = new string[0];
@@ -194,8 +193,8 @@ namespace FWUpdate
             m_exePath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             bool bReturn = false;
             ConfigFile objConfigFile = new ConfigFile(m_exePath + @"\Config.ini");
-            // Only checks that the file exists, resolved against the current working directory.
-            string filePath = Directory.GetCurrentDirectory() + "\\" + objConfigFile.MEInfo.ToString();
+            // Only checks that the file exists, resolved against the assembly directory.
+            string filePath = m_exePath + "\\" + objConfigFile.MEInfo.ToString();
             if (File.Exists(filePath))
             {
                 bReturn = true;

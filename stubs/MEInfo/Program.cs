@@ -1,5 +1,5 @@
 // Stand-in for the firmware-info tool that Config.ini's [MEInfo] names, which reads versions from
-// the machine's firmware. It reads them from MEInfo.txt in the current folder, "<feature>: <version>"
+// the machine's firmware. It reads them from MEInfo.txt beside it, "<feature>: <version>"
 // lines, and for -feat "<feature>" prints that feature's line alone.
 using System;
 using System.IO;
@@ -12,7 +12,9 @@ namespace MEInfo
         {
             int iFeat = Array.IndexOf(args, "-feat");
             string sFeature = iFeat >= 0 && iFeat + 1 < args.Length ? args[iFeat + 1] : "";
-            string[] aLines = File.Exists("MEInfo.txt") ? File.ReadAllLines("MEInfo.txt") : new string[0];
+            // Started by a Windows path, Mono keeps its backslash in this exe's own location.
+            string sFile = Path.Combine(Path.GetDirectoryName(typeof(Program).Assembly.Location.Replace('\\', '/')), "MEInfo.txt");
+            string[] aLines = File.Exists(sFile) ? File.ReadAllLines(sFile) : new string[0];
             foreach (string sLine in aLines)
             {
                 int iColon = sLine.IndexOf(':');

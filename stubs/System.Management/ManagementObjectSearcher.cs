@@ -1,5 +1,5 @@
 // Stand-in for WMI's ManagementObjectSearcher, which these machines lack. It answers a query's WMI
-// class from the file of that name plus .txt in the current folder: Name=Value lines, one object.
+// class from the file of that name plus .txt beside the exe: Name=Value lines, one object.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -23,7 +23,7 @@ namespace System.Management
             List<ManagementObject> lstObjects = new List<ManagementObject>();
             int iFrom = sQuery.IndexOf(" from ", StringComparison.OrdinalIgnoreCase);
             string sClassName = sQuery.Substring(iFrom + 6).Trim().Split(' ')[0];
-            string sFile = Path.Combine(Directory.GetCurrentDirectory(), sClassName + ".txt");
+            string sFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, sClassName + ".txt");
             if (File.Exists(sFile)) lstObjects.Add(new ManagementObject(File.ReadAllLines(sFile)));
             return lstObjects;
         }

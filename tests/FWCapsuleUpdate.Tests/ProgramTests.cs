@@ -60,6 +60,15 @@ namespace FWCapsuleUpdate.Tests
             Assert.Contains("Please check minor version.", sOutput);
         }
 
+        [Fact]
+        public void StartedFromAnotherFolderFindsTheToolBesideTheExe()
+        {
+            int iExit;
+            string sOutput = RunPackage(sPackage => { }, out iExit, Path.GetTempPath());
+            Assert.Equal(0, iExit);
+            Assert.Contains("ME FW: installed 16.1.25.1234", sOutput);
+        }
+
         [Theory]
         [InlineData(false)]
         [InlineData(true)]
@@ -77,7 +86,7 @@ namespace FWCapsuleUpdate.Tests
             Assert.Contains("Incorrect or missing paramaters.", sOutput);
         }
 
-        private static string RunPackage(Action<string> actEdit, out int iExit)
+        private static string RunPackage(Action<string> actEdit, out int iExit, string sWorkingDirectory = null)
         {
             string sPackage = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             Directory.CreateDirectory(sPackage);
@@ -86,9 +95,9 @@ namespace FWCapsuleUpdate.Tests
                 File.Copy(sFile, Path.Combine(sPackage, Path.GetFileName(sFile)));
             }
             actEdit(sPackage);
-            ProcessStartInfo startInfo = new ProcessStartInfo("mono", "FWCapsuleUpdate.exe")
+            ProcessStartInfo startInfo = new ProcessStartInfo("mono", "\"" + Path.Combine(sPackage, "FWCapsuleUpdate.exe") + "\"")
             {
-                WorkingDirectory = sPackage,
+                WorkingDirectory = sWorkingDirectory ?? sPackage,
                 UseShellExecute = false,
                 RedirectStandardOutput = true
             };
