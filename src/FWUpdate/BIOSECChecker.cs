@@ -41,9 +41,9 @@ namespace FWUpdate
             // Only these Win32_BIOS properties are read; all others are skipped.
             string[] sProps = {"BIOSVersion", "Caption", "EmbeddedControllerMajorVersion", "EmbeddedControllerMinorVersion"} ;
             
-            ManagementObjectSearcher searcher  = new ManagementObjectSearcher("select * from Win32_BIOS");
-            
-            foreach (ManagementObject info in searcher.Get())
+            using (ManagementObjectSearcher searcher  = new ManagementObjectSearcher("select * from Win32_BIOS"))
+            using (ManagementObjectCollection colBIOS = searcher.Get())
+            foreach (ManagementObject info in colBIOS)
             {
                 foreach (PropertyData data in info.Properties)
                 {
@@ -115,6 +115,7 @@ namespace FWUpdate
                         else { }
                     }
                 }
+                info.Dispose();
             }
             
 

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace System.Management
 {
-    public class ManagementObject
+    public class ManagementObject : IDisposable
     {
         public ManagementObject(string[] aLines)
         {
@@ -34,5 +34,9 @@ namespace System.Management
         }
 
         public List<PropertyData> Properties { get; } = new List<PropertyData>();
+
+        public void Dispose()
+        {
+        }
     }
 }
