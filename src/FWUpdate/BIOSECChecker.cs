@@ -100,7 +100,7 @@ namespace FWUpdate
                                             // value compares correctly. Major 1 and minor 5 give
                                             // 1.05, not 1.5, which would wrongly pass the 1.16
                                             // minimum.
-                                            if (sBIOSVersionMinor.ToString().Length == 1) sBIOSVersionMinor = "0" + sBIOSVersionMinor;
+                                            if (sBIOSVersionMinor.Length == 1) sBIOSVersionMinor = "0" + sBIOSVersionMinor;
                                             break;
                                         case "Caption":
                                             sBIOSCaption = data.Value.ToString();

@@ -19,10 +19,10 @@ namespace FWUpdate
             ConfigFile objConfigFileCorp = new ConfigFile(Application.StartupPath + "\\" + "Config.ini", 1);
 
             // All files are resolved against the startup path, as Config.ini is.
-            if (File.Exists(CreateStringPath(objConfigFile.MEInfo.ToString())))
+            if (File.Exists(CreateStringPath(objConfigFile.MEInfo)))
             {
 
-                if (File.Exists(CreateStringPath(objConfigFileConsumer.Inf.ToString())) && File.Exists(CreateStringPath(objConfigFileCorp.Inf.ToString())))
+                if (File.Exists(CreateStringPath(objConfigFileConsumer.Inf)) && File.Exists(CreateStringPath(objConfigFileCorp.Inf)))
                 {
                     if (File.Exists(CreateStringPath(objConfigFileConsumer.PnpUtilExe)) && File.Exists(CreateStringPath(objConfigFileCorp.PnpUtilExe)))
                     {

@@ -19,7 +19,7 @@ namespace FWUpdate
                     int iVersion = 0;
                     // TryParse rejects empty tokens, so "1..3.4" fails at the minor version. A
                     // leading sign is accepted, so "-1" parses.
-                    if (int.TryParse((aTokenVersion[i]), out iVersion))
+                    if (int.TryParse(aTokenVersion[i], out iVersion))
                     {
                         switch (i)
                         {

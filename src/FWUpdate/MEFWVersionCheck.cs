@@ -194,7 +194,7 @@ namespace FWUpdate
             bool bReturn = false;
             ConfigFile objConfigFile = new ConfigFile(m_exePath + @"\Config.ini");
             // Only checks that the file exists, resolved against the assembly directory.
-            string filePath = m_exePath + "\\" + objConfigFile.MEInfo.ToString();
+            string filePath = m_exePath + "\\" + objConfigFile.MEInfo;
             if (File.Exists(filePath))
             {
                 bReturn = true;
