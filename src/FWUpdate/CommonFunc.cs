@@ -59,8 +59,7 @@ namespace FWUpdate
 
         private string CreateStringPath(string sFileName)
         {
-            string FilePath = Application.StartupPath + "\\" + sFileName;
-            return FilePath;
+            return Application.StartupPath + "\\" + sFileName;
         }
         
     }

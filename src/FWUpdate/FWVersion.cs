@@ -8,11 +8,10 @@ namespace FWUpdate
         public FWVersion(string sVersion)
         {
             string[] aTokenVersion = sVersion.Split('.');
-            int iTokenCounter = sVersion.Split('.').Length;
             int iErr = 0;
             string sLogFile = "";
 
-            if (iTokenCounter == iTokenCount)
+            if (aTokenVersion.Length == iTokenCount)
             {
                 for (int i = 0; i < iTokenCount; i++)
                 {
