@@ -112,7 +112,6 @@ namespace FWUpdate
                                     break;
                             }
                         }
-                        else { }
                     }
                 }
                 info.Dispose();
