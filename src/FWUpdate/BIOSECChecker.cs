@@ -143,7 +143,7 @@ namespace FWUpdate
         /// doubles, so "1.4" counts as 1.40 and passes. The array needs at least two elements, and
         /// element 1 must be numeric, or the conversion throws.
         /// </summary>
-        private bool validateBIOSECVersion(string[] sBIOSParsed, double sECFW)
+        private bool validateBIOSECVersion(string[] sBIOSParsed, double dECFw)
         {
             bool bReturn = false;
             bool bBIOSOK = false;
@@ -151,7 +151,7 @@ namespace FWUpdate
             //Check BIOS
             if (Convert.ToDouble(sBIOSParsed[1], CultureInfo.InvariantCulture) >= 1.31) bBIOSOK = true; else bBIOSOK = false;
             // 1.16 means EC major 1, minor 16, once the minor version is padded to two digits.
-            if (sECFW >= 1.16) bECOK = true; else bECOK = false;
+            if (dECFw >= 1.16) bECOK = true; else bECOK = false;
             //Package result
             if (bBIOSOK && bECOK) bReturn = true; else bReturn = false;
             return bReturn;
